@@ -1,0 +1,41 @@
+using System;
+
+ namespace Evvirix.Web.TagCloud
+{
+	/// <summary>
+	/// Picks the smallest square grid that holds the given number of cells, e.g. 10 words give 16
+	/// cells, so 4 rows and 4 columns; 0 gives 0 by 0.
+	/// </summary>
+	public class TableSizer
+	{
+		private int _row;
+		private int _columns;
+
+		public TableSizer(int size)
+		{
+			if(System.Math.Sqrt(size) == System.Math.Truncate(System.Math.Sqrt(size)))
+				_columns = _row = System.Convert.ToInt32(System.Math.Sqrt(size));
+			else
+			{
+				int i = size + 1;
+
+				// Walks up one at a time to the next perfect square, so a size of 17 tries 18
+				// through 25.
+				while(System.Math.Sqrt(i) != System.Math.Truncate(System.Math.Sqrt(i)))
+					i++;
+				
+				_columns = _row = System.Convert.ToInt32(System.Math.Sqrt(i));
+			}
+		}
+
+		public int Rows
+		{
+			get { return _row; }
+		}
+
+		public int Columns
+		{
+			get { return _columns; }
+		}
+	}
+}
