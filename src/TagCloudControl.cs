@@ -236,7 +236,7 @@ namespace Evvirix.Web.TagCloud
         private string LimitUrlSize()
         {
             // The link text is cut to 45 characters plus "..."; the href keeps the full legend.
-            if (Legend.Length < 45)
+            if (Legend.Length <= 45)
                 return Legend;
             else
             {
