@@ -8,13 +8,13 @@ using System;
 	/// </summary>
 	public class TableSizer
 	{
-		private int _row;
+		private int _rows;
 		private int _columns;
 
 		public TableSizer(int size)
 		{
 			if(System.Math.Sqrt(size) == System.Math.Truncate(System.Math.Sqrt(size)))
-				_columns = _row = System.Convert.ToInt32(System.Math.Sqrt(size));
+				_columns = _rows = System.Convert.ToInt32(System.Math.Sqrt(size));
 			else
 			{
 				int i = size + 1;
@@ -24,13 +24,13 @@ using System;
 				while(System.Math.Sqrt(i) != System.Math.Truncate(System.Math.Sqrt(i)))
 					i++;
 				
-				_columns = _row = System.Convert.ToInt32(System.Math.Sqrt(i));
+				_columns = _rows = System.Convert.ToInt32(System.Math.Sqrt(i));
 			}
 		}
 
 		public int Rows
 		{
-			get { return _row; }
+			get { return _rows; }
 		}
 
 		public int Columns

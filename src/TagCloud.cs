@@ -21,7 +21,7 @@ namespace Evvirix.Web.TagCloud
 
     //Words and their occurences.
     private Dictionary<string, int>	_wordMap = new Dictionary<string, int>();
-    private bool _removedSingleOccurenceWords = false;
+    private bool _removeSingleOccurenceWords = false;
     private string[]                   _excludeWords = null;
 
 		private string						_text;
@@ -132,11 +132,11 @@ namespace Evvirix.Web.TagCloud
 
     public bool RemoveSingleOccurenceWords
     {
-      get { return _removedSingleOccurenceWords; }
+      get { return _removeSingleOccurenceWords; }
 			
 			set
       {
-        _removedSingleOccurenceWords = value;
+        _removeSingleOccurenceWords = value;
         // Setting this rebuilds the map at once, so the new value takes effect without a separate
         // call.
         createWordMap();

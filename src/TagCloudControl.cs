@@ -19,7 +19,7 @@ namespace Evvirix.Web.TagCloud
 	public class TagCloudControl : WebControl
 	{
         private int _limitResults = -1;
-        private string[] _excludeAddtionalWords = null;
+        private string[] _excludeAdditionalWords = null;
 
 		private Table				_table;
 		private TagCloud			_tagCloud;
@@ -142,8 +142,8 @@ namespace Evvirix.Web.TagCloud
 
 			public string[] ExcludeWords
 			{
-        get { return _excludeAddtionalWords; }
-        set { _excludeAddtionalWords = value; }
+        get { return _excludeAdditionalWords; }
+        set { _excludeAdditionalWords = value; }
 			}
 
         /// <summary>
