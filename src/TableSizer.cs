@@ -13,18 +13,18 @@ using System;
 
 		public TableSizer(int size)
 		{
-			if(System.Math.Sqrt(size) == System.Math.Truncate(System.Math.Sqrt(size)))
-				_columns = _rows = System.Convert.ToInt32(System.Math.Sqrt(size));
+			if(Math.Sqrt(size) == Math.Truncate(Math.Sqrt(size)))
+				_columns = _rows = Convert.ToInt32(Math.Sqrt(size));
 			else
 			{
 				int i = size + 1;
 
 				// Walks up one at a time to the next perfect square, so a size of 17 tries 18
 				// through 25.
-				while(System.Math.Sqrt(i) != System.Math.Truncate(System.Math.Sqrt(i)))
+				while(Math.Sqrt(i) != Math.Truncate(Math.Sqrt(i)))
 					i++;
 				
-				_columns = _rows = System.Convert.ToInt32(System.Math.Sqrt(i));
+				_columns = _rows = Convert.ToInt32(Math.Sqrt(i));
 			}
 		}
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Evvirix.Web.TagCloud;
 
 
 namespace Evvirix.Web.TagCloud
@@ -128,8 +127,7 @@ namespace Evvirix.Web.TagCloud
             return false;
           else
           {
-            bool b= (bool) ViewState["RemoveSingleOccurenceWords"];
-            return b;
+            return (bool) ViewState["RemoveSingleOccurenceWords"];
           }
         }
       
