@@ -3,7 +3,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
-using Evvirix.Web.TagCloud;
 using Xunit;
 
 namespace Evvirix.Web.TagCloud.Tests

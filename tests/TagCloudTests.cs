@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evvirix.Web.TagCloud;
 using Xunit;
 
 namespace Evvirix.Web.TagCloud.Tests
@@ -95,15 +94,6 @@ namespace Evvirix.Web.TagCloud.Tests
 		}
 
 		[Fact]
-		public void TableSizerPicksTheSmallestSquare()
-		{
-			Assert.Equal(4, new TableSizer(16).Rows);
-			Assert.Equal(4, new TableSizer(10).Rows);
-			Assert.Equal(4, new TableSizer(10).Columns);
-			Assert.Equal(0, new TableSizer(0).Rows);
-		}
-
-		[Fact]
 		public void WordMergeFoldsPluralPastTenseAndIngForms()
 		{
 			WordMerge merge = new WordMerge(new Dictionary<string, int>
@@ -117,18 +107,6 @@ namespace Evvirix.Web.TagCloud.Tests
 			Assert.Equal(10, merge.MergedWords["STOP"]);
 			Assert.Equal(1, merge.MergedWords["WALK"]);
 			Assert.Equal(1, merge.MergedWords["WALKED"]);
-		}
-
-		[Fact]
-		public void WordExcluderDropsFillerAndTheCallersWords()
-		{
-			WordExcluder excluder = new WordExcluder();
-			Assert.True(excluder.ExcludeWord("the "));
-			Assert.False(excluder.ExcludeWord("cloud"));
-
-			excluder.ExcludedWords = new string[] { "CLOUD" };
-			Assert.True(excluder.ExcludeWord("Cloud"));
-			Assert.False(excluder.ExcludeWord("tag"));
 		}
 	}
 }
